@@ -58,7 +58,7 @@ public static class Game
 		("Menu", "music") => menu.MusicBtn_Onclick,
 		("Menu", "play") => menu.PlayBtn_Onclick,
 		("Play", "tap") => PlayerController.Instance.TouchDown,
-		("Play", "hit") when Contact() != null => () => PlayerController.Instance.gameObject.SendMessage("OnTriggerEnter2D", Contact()),
+		("Play", "hit") when Contact() is Collider2D contact => () => PlayerController.Instance.gameObject.SendMessage("OnTriggerEnter2D", contact),
 		("Play", "music") => UIManager.Instance.MusicBtn_Onclick,
 		("Play", "pause") => UIManager.Instance.PauseBtn_Onclick,
 		("Play", "continue") => UIManager.Instance.ContinueBtn_Onclick,
