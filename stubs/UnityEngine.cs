@@ -84,17 +84,15 @@ namespace UnityEngine
 				child.gameObject.Refresh();
 		}
 
+		// OnDisable down the hierarchy, then OnDestroy.
 		internal void Kill()
 		{
+			SetActive(false);
 			foreach (Transform child in transform.children.ToArray())
 				child.gameObject.Kill();
 			foreach (Component c in components)
 			{
-				if (c is MonoBehaviour b)
-				{
-					if (b.live) { b.live = false; Host.Send(b, "OnDisable"); }
-					if (b.awake) Host.Send(b, "OnDestroy");
-				}
+				if (c is MonoBehaviour b && b.awake) Host.Send(b, "OnDestroy");
 				c.destroyed = true;
 			}
 			destroyed = true;
