@@ -37,7 +37,7 @@ public class GameController : MonoBehaviour {
 	{
 		if(instance == null)
 		{
-			instance = new GameController();
+			instance = Instance;
 		}
 		return instance;
 	}

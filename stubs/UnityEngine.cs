@@ -125,17 +125,6 @@ namespace UnityEngine
 			Step(r);
 		}
 
-		public void Invoke(string methodName, float time)
-		{
-			StartCoroutine(Later(methodName, time));
-		}
-
-		IEnumerator Later(string methodName, float time)
-		{
-			yield return new WaitForSeconds(time);
-			Host.Send(this, methodName);
-		}
-
 		// Runs the routine on to its next yield once the scaled time it waits for has passed.
 		internal void Step(Routine r)
 		{
@@ -277,6 +266,7 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static float deltaTime { get; internal set; }
 		public static float time { get; internal set; }
+		public static float unscaledTime { get; internal set; }
 	}
 
 	public class Rigidbody2D : Component
@@ -377,6 +367,7 @@ namespace UnityEngine
 			if (pending != null) Load();
 			Time.deltaTime = Time.timeScale / 60f;
 			Time.time += Time.deltaTime;
+			Time.unscaledTime += 1f / 60f;
 			foreach (GameObject g in objects.Where(g => g.activeInHierarchy).ToArray())
 			{
 				Rigidbody2D body = g.GetComponent<Rigidbody2D>();

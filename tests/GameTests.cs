@@ -104,6 +104,9 @@ public class MenuTests : SceneTest
 		Assert.Equal(1, Logged("ChannelSdk: exit prompt"));
 		Do("wait 0.6", "escape");
 		Assert.Equal(2, Logged("ChannelSdk: exit prompt"));
+		// Re-armed after a scene change within 0.5 s, and while paused.
+		Do("play", "wait 0.6", "pause", "escape", "wait 0.6", "escape");
+		Assert.Equal(4, Logged("ChannelSdk: exit prompt"));
 	}
 }
 
