@@ -60,7 +60,7 @@ public class UIManager : MonoBehaviour
     private void CheckMusicState()
     {
         // Music defaults to on when no setting has been saved yet.
-        if (PlayerPrefs.GetInt("MusicState", 1) == 1)
+        if (PlayerPrefs.GetInt(Constant.MUSIC_STATE, 1) == 1)
         {
             musicBtn.sprite = musicOn;
             bgMusic.mute = false;
@@ -83,11 +83,11 @@ public class UIManager : MonoBehaviour
         // running total.
         score += PlayerPrefs.GetInt("fen");
         scoreTextInGameOver.text = score.ToString();
-        float bestScore = PlayerPrefs.GetFloat("BestScore", 0);
+        float bestScore = PlayerPrefs.GetFloat(Constant.BEST_SCORE, 0);
 
         if (bestScore < score)
         {
-            PlayerPrefs.SetFloat("BestScore", score);
+            PlayerPrefs.SetFloat(Constant.BEST_SCORE, score);
             bestScoreText.text = score.ToString();
         }
         else
@@ -105,7 +105,7 @@ public class UIManager : MonoBehaviour
         topMenu.SetActive(true);
 
 
-        SDKManager.GetInstance().AdShowRequest_Unity(2, 11);
+        SDKManager.GetInstance().AdShowRequest_Unity((int)AdvertisingType.Image, 11);
     }
 
     public void BackBtn_Onclick()//menu
@@ -121,13 +121,13 @@ public class UIManager : MonoBehaviour
         if (musicBtn.sprite == musicOn)
         {
             musicBtn.sprite = musicOff;
-            PlayerPrefs.SetInt("MusicState", 0);
+            PlayerPrefs.SetInt(Constant.MUSIC_STATE, 0);
             bgMusic.mute = true;
         }
         else
         {
             musicBtn.sprite = musicOn;
-            PlayerPrefs.SetInt("MusicState", 1);
+            PlayerPrefs.SetInt(Constant.MUSIC_STATE, 1);
             bgMusic.mute = false;
         }
     }
@@ -150,7 +150,7 @@ public class UIManager : MonoBehaviour
     public void ReLifeBtn_OnClick() 
     {
         jili = true;
-        SDKManager.GetInstance().AdShowRequest_Unity(2, 11);
+        SDKManager.GetInstance().AdShowRequest_Unity((int)AdvertisingType.Image, 11);
 
     }
 
@@ -174,7 +174,7 @@ public class UIManager : MonoBehaviour
         pauseMenu.SetActive(true);
         topMenu.SetActive(true);
 
-        SDKManager.GetInstance().AdShowRequest_Unity(2, 11);
+        SDKManager.GetInstance().AdShowRequest_Unity((int)AdvertisingType.Image, 11);
     }
 
     public void ContinueBtn_Onclick()
