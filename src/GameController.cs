@@ -92,7 +92,7 @@ public class GameController : MonoBehaviour {
 	{
 		// Rounding a float range gives the end indices half the weight of the middle ones. With 3
 		// obstacles the odds are 25%, 50% and 25%.
-		int randIndex = Mathf.RoundToInt(Random.Range(0f,(float)(obstacles.Length - 1)));
+		int randIndex = Mathf.RoundToInt(Random.Range(0f,obstacles.Length - 1));
 		obstacles[randIndex].SetActive(true);
 	}
 
@@ -108,7 +108,7 @@ public class GameController : MonoBehaviour {
 			int randIndex = 0;
 			// Requires at least one inactive obstacle, otherwise this retry loop does not end.
 			do{
-			 randIndex = Mathf.RoundToInt(Random.Range(0f,(float)(obstacles.Length - 1)));	
+			 randIndex = Mathf.RoundToInt(Random.Range(0f,obstacles.Length - 1));	
 			}
 			while(obstacles[randIndex].activeInHierarchy);
 
