@@ -213,9 +213,9 @@ public class GameController : MonoBehaviour {
 		m_distanceMove += Time.deltaTime * distanceFactor;
 		float shownDistance = Mathf.Round(m_distanceMove);
 		UIManager.Instance.scoreTextInGame.text = shownDistance+"";
-        // When UIManager.f is set, only the displayed text adds the stored "fen" value. The
+        // When UIManager.revived is set, only the displayed text adds the stored "fen" value. The
         // distance passed to Over excludes it.
-        if(UIManager.f==true)
+        if(UIManager.revived==true)
             UIManager.Instance.scoreTextInGame.text = (shownDistance+PlayerPrefs.GetInt("fen")).ToString();
     }
 

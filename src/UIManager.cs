@@ -11,7 +11,7 @@ public class UIManager : MonoBehaviour
 
     public static UIManager Instance;
     public static int fuhuoNum;
-    public static bool f;
+    public static bool revived;
 
     public GameObject fuhuoBtn;
     public GameObject flash;
@@ -139,7 +139,7 @@ public class UIManager : MonoBehaviour
 
     public void ReStartGame()
     {
-        f = false;
+        revived = false;
         Time.timeScale = 1;
         SceneManager.LoadScene("Play");
         // Clears the carried score so a fresh run starts from zero.
@@ -157,7 +157,7 @@ public class UIManager : MonoBehaviour
     public void Fuhuo()
     {
         // The static flag and counter survive the scene reload, unlike this instance's fields.
-        f = true;
+        revived = true;
         fuhuoNum++;
         Time.timeScale = 1;
         SceneManager.LoadScene("Play");

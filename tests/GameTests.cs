@@ -18,7 +18,7 @@ public abstract class SceneTest
 	{
 		Console.SetOut(log);
 		PlayerPrefs.DeleteAll();
-		UIManager.f = false;
+		UIManager.revived = false;
 		UIManager.fuhuoNum = 0;
 		close.zai = true;
 		Time.timeScale = 1f;
@@ -236,7 +236,7 @@ public class PlayTests : SceneTest
 		Do("restart");
 		Assert.NotSame(old, UI);
 		Assert.True(UI != null);
-		Assert.False(UIManager.f);
+		Assert.False(UIManager.revived);
 		Assert.Equal(0, UIManager.fuhuoNum);
 		Assert.Equal(0, PlayerPrefs.GetInt("fen"));
 		Do("wait 1");
